@@ -1,0 +1,22 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class TSS_Text_Field : MonoBehaviour {
+	UILabel labelText;
+	
+	public void Awake () 
+	{
+		labelText = ((UILabel)(((UnityEngine.Component)(transform.FindChild("Label"))).GetComponent(typeof(UILabel))));
+	}
+	
+	public void SetFieldValue (string fieldValue) 
+	{
+		labelText.text = fieldValue;
+	}
+	
+	public string GetFieldValue () 
+	{
+		return labelText.text;
+	}
+}

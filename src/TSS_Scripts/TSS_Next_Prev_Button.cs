@@ -1,0 +1,11 @@
+using UnityEngine;
+
+[System.Serializable]
+public class TSS_Next_Prev_Button : MonoBehaviour {
+	public GameObject simManagetObj;
+	public int buttPressType;
+
+	public virtual void  OnClick (){
+		((TSS_Input_Manager)simManagetObj.GetComponent(typeof(TSS_Input_Manager))).DisplayTimeSlipData(buttPressType);
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class TSS_Run_Sim_Button : MonoBehaviour {
+	public virtual void  OnClick (){
+		StartCoroutine(((TSS_Input_Manager)GameObject.Find("TSS_Input_Manager").GetComponent(typeof(TSS_Input_Manager))).RunSim());
+	}
+}
