@@ -176,12 +176,12 @@ public class TSS_Race_Control : MonoBehaviour
 		if(WhoFinishesFirst(leftLaneDialIn, rightLaneDialIn, leftLaneRT, rightLaneRT, leftLaneET, rightLaneET) == TSS_GLB.LEFT_LANE)
 		{
 			whoFinishedFirst = TSS_GLB.LEFT_LANE;
-			MOVD = (float) rightLaneVehicle.GetComponent<TSS_Race_Vehicle>().CalcauteMarginOfVictoryD(MOVT);
+			MOVD = System.Convert.ToSingle(rightLaneVehicle.GetComponent<TSS_Race_Vehicle>().CalcauteMarginOfVictoryD(MOVT));
 		}
 		else
 		{
 			whoFinishedFirst = TSS_GLB.RIGHT_LANE;
-			MOVD = (float) leftLaneVehicle.GetComponent<TSS_Race_Vehicle>().CalcauteMarginOfVictoryD(MOVT);
+			MOVD = System.Convert.ToSingle(leftLaneVehicle.GetComponent<TSS_Race_Vehicle>().CalcauteMarginOfVictoryD(MOVT));
 		}
 		
 		// we need to know if someone has won or not before the race has started

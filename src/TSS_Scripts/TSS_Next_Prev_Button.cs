@@ -6,6 +6,6 @@ public class TSS_Next_Prev_Button : MonoBehaviour {
 	public int buttPressType;
 
 	public virtual void  OnClick (){
-		((TSS_Input_Manager)simManagetObj.GetComponent(typeof(TSS_Input_Manager))).DisplayTimeSlipData(buttPressType);
+		((TSS_UI_Manager)simManagetObj.GetComponent(typeof(TSS_UI_Manager))).DisplayTimeSlipData(buttPressType);
 	}
 }

@@ -73,7 +73,7 @@ public class TSS_Toggle_Button : MonoBehaviour {
 			case "RTYPE_Button":
 				TSS_GLB.raceType = selectedOption;
 				if (Application.loadedLevelName == "02_TimeSlipScreen") {
-					((TSS_Input_Manager)GameObject.Find("TSS_Input_Manager").GetComponent(typeof(TSS_Input_Manager))).UpdateRTypeLabel(selectedOption);
+					((TSS_UI_Manager)GameObject.Find("TSS_Input_Manager").GetComponent(typeof(TSS_UI_Manager))).UpdateRTypeLabel(selectedOption);
 				}
 				break;
 			case "DISTANCE_Button":

@@ -51,9 +51,9 @@ public class TSS_Read_Write : MonoBehaviour
 	public virtual void LoadSuccess (bool loadSucceeded, UnityScript.Lang.Array timeSlipRecords)
 	{
 		if (loadSucceeded) {
-			((TSS_Input_Manager)timeSlipSimManagerObj.GetComponent (typeof(TSS_Input_Manager))).TimeSlipDataLoaded (true, timeSlipRecords);
+			((TSS_UI_Manager)timeSlipSimManagerObj.GetComponent (typeof(TSS_UI_Manager))).TimeSlipDataLoaded (true, timeSlipRecords);
 		} else {
-			((TSS_Input_Manager)timeSlipSimManagerObj.GetComponent (typeof(TSS_Input_Manager))).TimeSlipDataLoaded (false, timeSlipRecords);
+			((TSS_UI_Manager)timeSlipSimManagerObj.GetComponent (typeof(TSS_UI_Manager))).TimeSlipDataLoaded (false, timeSlipRecords);
 		}
 	}
 }

@@ -169,6 +169,45 @@ public class TSS_UI_Manager : MonoBehaviour
         }
     }
 
+    public virtual void DisplayTimeSlipData(int buttPressType)
+    {
+        if (buttPressType == (int)ButtonFunction.Next)
+            NextTimeSlip();
+        else if (buttPressType == (int)ButtonFunction.Previous)
+            PreviousTimeSlip();
+    }
+
+    public virtual void SaveCurrentTimeSlip()
+    {
+        SaveTimeSlip();
+    }
+
+    public virtual IEnumerator RunSim()
+    {
+        return Simulate();
+    }
+
+    public virtual void UpdateRTypeLabel(int raceType)
+    {
+        ((GameObject)timeSlipFormFields["Race_Type"]).BroadcastMessage("SetFieldValue", raceType);
+    }
+
+    public virtual void TimeSlipDataLoaded(bool loadSucceeded, UnityScript.Lang.Array timeSlipRecords)
+    {
+        if (loadSucceeded)
+        {
+            TSS_Time_Slip_Manager.tsManager.StoreTimeSlipsInMem(timeSlipRecords);
+            CurrentTimeSlip();
+            TSS_MSG.DisplayMessage(TSS_MSG.TSS_LOADED, TSS_GLB.SUCCESS_COLOUR);
+        }
+        else
+        {
+            DisableButtons();
+            ClearTimeSlip();
+            TSS_MSG.DisplayMessage(TSS_MSG.TSS_FAIL_LOAD, TSS_GLB.ERROR_COLOUR);
+        }
+    }
+
     public virtual void StoreCurrentTimeSlip()
     {
         currentTimeSlip.SetTimeSlipField("Race_Type", ((TSS_Toggle_Field)((GameObject)timeSlipFormFields["Race_Type"]).GetComponent(typeof(TSS_Toggle_Field))).GetFieldValue());

@@ -118,6 +118,7 @@ public class TSS_Vehicle_Audio : MonoBehaviour
         this.idleAudio.maxDistance = 1000;
         this.currentSoundState = this.ENGINE_IDLE;
         this.driverHeadPosition = driverHead.transform.position;
+        this.StartEngine();
 
     }
 

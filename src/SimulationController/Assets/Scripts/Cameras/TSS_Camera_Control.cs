@@ -194,5 +194,41 @@ public partial class TSS_Camera_Control : MonoBehaviour {
 	public Transform GetCurrentCamPos () 
 	{
 		return currentCamera.transform;
-	}		    
+	}
+	
+	//Turn on the named camera and turn off the other cameras.
+	public void CamSwap (string cameraName)
+	{
+		foreach (GameObject cam in (GameObject[])cameras)
+		{
+			((Camera)cam.GetComponent(typeof(Camera))).enabled = (cam.name == cameraName);
+			if (cam.name == cameraName)
+				currentCamera = (Camera)cam.GetComponent(typeof(Camera));
+		}
+	}
+	
+	//Show the race results from the race result camera with the vehicles placed at the finish line.
+	public void ShowRaceResultScreen ()
+	{
+		TSS_GLB.cameraMode = TSS_GLB.RACE_RESULT;
+		SwitchCameraMode();
+		((TSS_Race_Control)raceControl.GetComponent(typeof(TSS_Race_Control))).DisplayRaceResults();
+		ShowUI(raceResultScreenUI, true);
+		ShowUI(simScreenUI, false);
+	}
+	
+	//Show the simulation with the camera of the mode the camera mode button shows.
+	public void ShowSimScreen ()
+	{
+		ShowUI(simScreenUI, true);
+		ShowUI(raceResultScreenUI, false);
+		TSS_GLB.cameraMode = ((TSS_Toggle_Button)GameObject.Find("CAMERA_MODE_Button").GetComponent(typeof(TSS_Toggle_Button))).GetSelectedOptionIndex();
+		SwitchCameraMode();
+	}
+	
+	//A UI is shown or hidden by its camera.
+	void ShowUI (GameObject ui, bool state)
+	{
+		((Camera)ui.GetComponentsInChildren(typeof(Camera))[0]).enabled = state;
+	}
 }
