@@ -571,9 +571,9 @@ public class TSS_Race_Control : MonoBehaviour
 				handicap = leftLaneDialIn - rightLaneDialIn;
 		
 				if((handicap + rightLaneRT) < leftLaneRT)
-					winner = TSS_GLB.RIGHT_LANE;
-				else
 					winner = TSS_GLB.LEFT_LANE;
+				else
+					winner = TSS_GLB.RIGHT_LANE;
 			}
 			else if(leftLaneDialIn < rightLaneDialIn)
 			{

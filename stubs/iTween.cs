@@ -40,9 +40,10 @@ public class iTween
 
 	internal static void Step()
 	{
+		tweens.RemoveAll(t => t.target == null);
 		foreach (iTween tween in tweens.ToArray())
 		{
-			if (tween.target == null || Host.GameTime < tween.startAt)
+			if (Host.GameTime < tween.startAt)
 				continue;
 			Transform transform = tween.target.transform;
 			if (!tween.begun)
