@@ -224,26 +224,27 @@ public static class Scenes
 		Add<Camera>(simCamera);
 		GameObject panel = Make("Panel", simCamera);
 		float x = -450;
-		GameObject PanelButton(string name, string toggleOptions = null)
+		// the toggles whose global lasts from one race to the next show it
+		GameObject PanelButton(string name, string toggleOptions = null, bool retainState = false)
 		{
 			GameObject button = Button(panel, name, x += 90, -280);
 			Add<TSS_Button_Position>(button);
 			if (toggleOptions != null)
 			{
 				GameObject label = Label(button, "Label");
-				Add<TSS_Toggle_Button>(button, t => { t.toggleLabel = label; t.toggleOptions = toggleOptions; });
+				Add<TSS_Toggle_Button>(button, t => { t.toggleLabel = label; t.toggleOptions = toggleOptions; t.retainState = retainState; });
 			}
 			return button;
 		}
 		Add<TSS_Play_Button>(PanelButton("PLAY_Button"), p => p.raceControl = raceControl);
 		Add<TSS_Pause_Resume_Button>(PanelButton("PAUSE_Button", "PAUSE,RESUME"));
 		Add<TSS_Playback_Speed_Button>(PanelButton("SPEED_Button", "FULL SPEED,HALF SPEED,QUARTER SPEED"));
-		Add<TSS_Sound_On_Off_Button>(PanelButton("SOUND_Button", "SOUND ON,SOUND OFF"));
-		PanelButton("AUTO_PAUSE_Button", "AUTO PAUSE OFF,AUTO PAUSE ON");
+		Add<TSS_Sound_On_Off_Button>(PanelButton("SOUND_Button", "SOUND ON,SOUND OFF", true));
+		PanelButton("AUTO_PAUSE_Button", "AUTO PAUSE OFF,AUTO PAUSE ON", true);
 		Add<TSS_Show_Hide_Button>(PanelButton("INTERFACE_Button", "HIDE INTERFACE,SHOW INTERFACE"));
 		GameObject cameraMode = PanelButton("CAMERA_MODE_Button", "TV MODE,LOOK AHEAD,WATCH OPPONENT,LOOK DOWN");
 		Add<TSS_Update_Camera_Mode>(cameraMode);
-		Add<TSS_Update_Camera_Mode>(PanelButton("VEHICLE_Button", "LEFT LANE,RIGHT LANE"));
+		Add<TSS_Update_Camera_Mode>(PanelButton("VEHICLE_Button", "LEFT LANE,RIGHT LANE", true));
 		GameObject results = PanelButton("RACE_RESULT_Button");
 		results.GetComponent<UIButton>().isEnabled = false;
 		Add<TSS_Race_Result_Button>(results);

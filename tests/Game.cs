@@ -1,7 +1,9 @@
 // Drives the player as a user would, one test at a time: a fresh player, prefs file and globals.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityHost;
 using Xunit;
@@ -10,12 +12,15 @@ using Xunit;
 
 public abstract class Game : IDisposable
 {
+	// TSS_GLB as a new player has it
+	static readonly Dictionary<FieldInfo, object> startGlobals = typeof(TSS_GLB).GetFields().Where(f => !f.IsLiteral).ToDictionary(f => f, f => f.GetValue(null));
 	protected readonly string folder = Directory.CreateTempSubdirectory("tss").FullName;
 
 	protected Game()
 	{
 		Directory.SetCurrentDirectory(folder);
-		typeof(TSS_GLB).TypeInitializer.Invoke(null, null);
+		foreach (FieldInfo global in startGlobals.Keys)
+			global.SetValue(null, global.FieldType == typeof(UnityScript.Lang.Array) ? new UnityScript.Lang.Array() : startGlobals[global]);
 		Host.Output = _ => { };
 	}
 

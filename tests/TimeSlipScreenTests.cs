@@ -121,7 +121,10 @@ public class TimeSlipScreenTests : Game
 		Assert.False(Get<UIButton>("Simulate").isEnabled);
 		Assert.False(Get<UIButton>("Race_Type").isEnabled);
 		Assert.Null(Find("Next"));
-		Assert.Equal(platform == "CCP_PC", Find("REFRESH_Button") != null);
+		if (platform == "CCP_PC")
+			Assert.False(Get<UIButton>("REFRESH_Button").isEnabled);
+		else
+			Assert.Null(Find("REFRESH_Button"));
 		Assert.Equal(platform == "CCP_PC", Find("QUIT_Button") != null);
 		Run("click Simulate", "wait 1.1");
 		Assert.Equal("02_TimeSlipScreen", Application.loadedLevelName);
@@ -132,6 +135,21 @@ public class TimeSlipScreenTests : Game
 	{
 		Start("--platform", "CCP_PC");
 		Assert.Equal(">> [FF0000]Failed to load Time Slip(s).", Text("MESSAGE_TEXT"));
+		Assert.False(Get<UIButton>("Save").isEnabled);
+	}
+
+	[Fact]
+	public void ReadWriteLoadsTheCrewChiefFileOrReportsTheFailure()
+	{
+		Start();
+		File.WriteAllText("time_slip.txt", CrewChiefSlip);
+		Get<TSS_Read_Write>("TSS_Input_Manager").LoadTimeSlipRecords(TSS_GLB.MODE_CCP_FILE, false, true);
+		Assert.Equal(">> [00FF00]Time Slip loaded.", Text("MESSAGE_TEXT"));
+		Assert.Equal("1001", Text("Left_Racer_Num"));
+		File.Delete("time_slip.txt");
+		Get<TSS_Read_Write>("TSS_Input_Manager").LoadTimeSlipRecords(TSS_GLB.MODE_CCP_FILE, false, true);
+		Assert.Equal(">> [FF0000]Failed to load Time Slip(s).", Text("MESSAGE_TEXT"));
+		Assert.Equal("0000", Text("Left_Racer_Num"));
 		Assert.False(Get<UIButton>("Save").isEnabled);
 	}
 
