@@ -118,10 +118,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
 
-		public Component[] GetComponentsInChildren(Type type) { return gameObject.GetComponentsInChildren(type); }
-
-		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
-
 		public void BroadcastMessage(string methodName, object value) { gameObject.BroadcastMessage(methodName, value); }
 	}
 
