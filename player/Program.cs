@@ -1,7 +1,6 @@
 // The game's start: it does Unity's part. It builds the scenes' objects, runs frames and
 // turns typed commands into clicks and keys, printing what the screen would show.
 using System;
-using System.Linq;
 using UnityEngine;
 using UnityHost;
 
@@ -104,7 +103,7 @@ public static class Player
 		string text = obj.name + (obj.activeInHierarchy ? "" : " (inactive)") + " at " + obj.transform.position;
 		if (UICamera.selectedObject == obj)
 			text += " [selected]";
-		foreach (Component c in obj.GetComponentsInChildren(typeof(Component)).Where(c => c.gameObject == obj))
+		foreach (Component c in obj.components)
 		{
 			if (c is UILabel label)
 				text += " label \"" + label.text + "\"";
