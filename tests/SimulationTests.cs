@@ -246,6 +246,10 @@ public class SimulationTests : Game
 		Assert.False(Get<Camera>("UI_Race_Result_Screen/Camera").enabled);
 		Assert.True(Get<Camera>("UI Root (Sim)/Camera").enabled);
 		Assert.NotEqual("Race_Result_Cam", CurrentCamera());
+		Run("click PLAY_Button", "wait 1");
+		Assert.Equal(0, Find("camaro_red").transform.position.z);
+		Assert.False(Get<UIButton>("RACE_RESULT_Button").isEnabled);
+		WaitUntil(() => Distance("camaro_red") >= 1320);
 	}
 
 	[Fact]

@@ -217,9 +217,10 @@ public partial class TSS_Camera_Control : MonoBehaviour {
 		ShowUI(simScreenUI, false);
 	}
 	
-	//Show the simulation with the camera of the mode the camera mode button shows.
+	//Show the simulation, reset to the line, with the camera of the mode the camera mode button shows.
 	public void ShowSimScreen ()
 	{
+		((TSS_Race_Control)raceControl.GetComponent(typeof(TSS_Race_Control))).ResetRace();
 		ShowUI(simScreenUI, true);
 		ShowUI(raceResultScreenUI, false);
 		TSS_GLB.cameraMode = ((TSS_Toggle_Button)GameObject.Find("CAMERA_MODE_Button").GetComponent(typeof(TSS_Toggle_Button))).GetSelectedOptionIndex();
