@@ -6,6 +6,8 @@ using UnityHost;
 
 public static class Player
 {
+	const string Commands = "commands: wait SECONDS, click NAME, press NAME, release NAME, mouse NAME EVENT, type NAME TEXT, key Tab, show NAME, quit";
+
 	public static int Main(string[] args)
 	{
 		Start(args);
@@ -48,6 +50,12 @@ public static class Player
 		// a name may hold spaces, but not where a text or an event follows it
 		if (words[0] == "type" || words[0] == "mouse")
 			words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+		// each command but quit names what it acts on, and mouse the event too
+		if (words[0] != "quit" && words.Length < (words[0] == "mouse" ? 3 : 2))
+		{
+			Host.Print(Commands);
+			return true;
+		}
 		GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
 		if (words.Length > 1 && words[0] != "wait" && words[0] != "key" && target == null)
 		{
@@ -90,7 +98,7 @@ public static class Player
 					Host.Print(Describe(obj));
 				return true;
 			default:
-				Host.Print("commands: wait SECONDS, click NAME, press NAME, release NAME, mouse NAME EVENT, type NAME TEXT, key Tab, show NAME, quit");
+				Host.Print(Commands);
 				return true;
 		}
 		Host.Frame();

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 public class TSS_Race_Control : MonoBehaviour
 {
@@ -129,14 +130,14 @@ public class TSS_Race_Control : MonoBehaviour
 		cameraControl.GetComponent<TSS_Camera_Control>().SetUpCameras();
 		leftLaneName = TSS_GLB.leftLaneData[TSS_GLB.RACER_NAME] as string;
 		leftLaneNum = TSS_GLB.leftLaneData[TSS_GLB.RACER_NUM] as string;
-		leftLaneDialIn = float.Parse(TSS_GLB.leftLaneData[TSS_GLB.RACE_HANDICAP]as string);
-		leftLaneRT = float.Parse(TSS_GLB.leftLaneData[TSS_GLB.REACTION_TIME] as string);
+		leftLaneDialIn = float.Parse(TSS_GLB.leftLaneData[TSS_GLB.RACE_HANDICAP]as string, CultureInfo.InvariantCulture);
+		leftLaneRT = float.Parse(TSS_GLB.leftLaneData[TSS_GLB.REACTION_TIME] as string, CultureInfo.InvariantCulture);
 		
-		left60 = float.Parse(TSS_GLB.leftLaneData[TSS_GLB.FOOT_60] as string);
-		left330 = float.Parse(TSS_GLB.leftLaneData[TSS_GLB.FOOT_330] as string);
-		left660 = float.Parse(TSS_GLB.leftLaneData[TSS_GLB.FOOT_660] as string);
-		left1000 = float.Parse(TSS_GLB.leftLaneData[TSS_GLB.FOOT_1000] as string);
-		left1320 = float.Parse(TSS_GLB.leftLaneData[TSS_GLB.FOOT_1320] as string);
+		left60 = float.Parse(TSS_GLB.leftLaneData[TSS_GLB.FOOT_60] as string, CultureInfo.InvariantCulture);
+		left330 = float.Parse(TSS_GLB.leftLaneData[TSS_GLB.FOOT_330] as string, CultureInfo.InvariantCulture);
+		left660 = float.Parse(TSS_GLB.leftLaneData[TSS_GLB.FOOT_660] as string, CultureInfo.InvariantCulture);
+		left1000 = float.Parse(TSS_GLB.leftLaneData[TSS_GLB.FOOT_1000] as string, CultureInfo.InvariantCulture);
+		left1320 = float.Parse(TSS_GLB.leftLaneData[TSS_GLB.FOOT_1320] as string, CultureInfo.InvariantCulture);
 		
 		leftLaneET = DetermineET(TSS_GLB.leftLaneData, TSS_GLB.raceDistance);
 		
@@ -147,14 +148,14 @@ public class TSS_Race_Control : MonoBehaviour
 		
 		rightLaneName = TSS_GLB.rightLaneData[TSS_GLB.RACER_NAME] as string;
 		rightLaneNum = TSS_GLB.rightLaneData[TSS_GLB.RACER_NUM] as string;
-		rightLaneDialIn = float.Parse(TSS_GLB.rightLaneData[TSS_GLB.RACE_HANDICAP]as string);
-		rightLaneRT = float.Parse(TSS_GLB.rightLaneData[TSS_GLB.REACTION_TIME] as string);
+		rightLaneDialIn = float.Parse(TSS_GLB.rightLaneData[TSS_GLB.RACE_HANDICAP]as string, CultureInfo.InvariantCulture);
+		rightLaneRT = float.Parse(TSS_GLB.rightLaneData[TSS_GLB.REACTION_TIME] as string, CultureInfo.InvariantCulture);
 		
-		right60 = float.Parse(TSS_GLB.rightLaneData[TSS_GLB.FOOT_60] as string);
-		right330 = float.Parse(TSS_GLB.rightLaneData[TSS_GLB.FOOT_330] as string);
-		right660 = float.Parse(TSS_GLB.rightLaneData[TSS_GLB.FOOT_660] as string);
-		right1000 = float.Parse(TSS_GLB.rightLaneData[TSS_GLB.FOOT_1000] as string);
-		right1320 = float.Parse(TSS_GLB.rightLaneData[TSS_GLB.FOOT_1320] as string);
+		right60 = float.Parse(TSS_GLB.rightLaneData[TSS_GLB.FOOT_60] as string, CultureInfo.InvariantCulture);
+		right330 = float.Parse(TSS_GLB.rightLaneData[TSS_GLB.FOOT_330] as string, CultureInfo.InvariantCulture);
+		right660 = float.Parse(TSS_GLB.rightLaneData[TSS_GLB.FOOT_660] as string, CultureInfo.InvariantCulture);
+		right1000 = float.Parse(TSS_GLB.rightLaneData[TSS_GLB.FOOT_1000] as string, CultureInfo.InvariantCulture);
+		right1320 = float.Parse(TSS_GLB.rightLaneData[TSS_GLB.FOOT_1320] as string, CultureInfo.InvariantCulture);
 		
 		rightLaneET = DetermineET(TSS_GLB.rightLaneData, TSS_GLB.raceDistance);
 			
@@ -364,6 +365,8 @@ public class TSS_Race_Control : MonoBehaviour
 		rightLaneVehicle.GetComponent<TSS_Vehicle_Audio>().ResetAudio();
 		
 		CancelInvoke("StrobeRaceResultButton");
+		CancelInvoke("TriggerLeftLaneVehicleDynamics");
+		CancelInvoke("TriggerRightLaneVehicleDynamics");
 		
 		// Here we disable the RACE_RESULT_Button
 		GameObject.Find("TSS_Sim_Interface").GetComponent<TSS_Sim_Interface>().EnableButton(false, "RACE_RESULT_Button");
@@ -517,13 +520,13 @@ public class TSS_Race_Control : MonoBehaviour
 	public float DetermineET(UnityScript.Lang.Array dataArray, int distance)
 	{
 		if(distance == TSS_GLB.RD1320)
-			return float.Parse(dataArray[TSS_GLB.FOOT_1320] as string);
+			return float.Parse(dataArray[TSS_GLB.FOOT_1320] as string, CultureInfo.InvariantCulture);
 			
 		else if(distance == TSS_GLB.RD1000)
-			return float.Parse(dataArray[TSS_GLB.FOOT_1000] as string);
+			return float.Parse(dataArray[TSS_GLB.FOOT_1000] as string, CultureInfo.InvariantCulture);
 
 		else if(distance == TSS_GLB.RD660)
-			return float.Parse(dataArray[TSS_GLB.FOOT_660] as string);
+			return float.Parse(dataArray[TSS_GLB.FOOT_660] as string, CultureInfo.InvariantCulture);
 		
 		else
 			return 0.0f;

@@ -1,5 +1,6 @@
 // The race simulation's jobs, reached by Simulate from the time slip screen.
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityHost;
@@ -134,6 +135,32 @@ public class SimulationTests : Game
 		Assert.Equal("8.23", Get<TextMesh>("Right_Readout_Board/ET_Text").text);
 		Assert.False(Get<UIButton>("RACE_RESULT_Button").isEnabled);
 		WaitUntil(() => Distance("camaro_red") >= 1320);
+
+		// a frame right on the start time leaves the car on the line, one right on its ET puts it on the finish line
+		TSS_Race_Vehicle car = Get<TSS_Race_Vehicle>("camaro_red");
+		car.SetVehicleState(TSS_GLB.STOP_VEHICLE);
+		car.AnimateVehicle(0);
+		Assert.Equal(0, car.GetPosition());
+		car.AnimateVehicle(8.258f);
+		Assert.Equal(1320, car.GetPosition());
+	}
+
+	// a device that writes decimals with a comma (set once the player has started in the invariant culture)
+	// reads the time slips' points all the same, and sizes the screen by its ratio
+	[Fact]
+	public void ACommaDecimalDeviceReadsTheTimeSlipsAndSizesTheScreen()
+	{
+		Start();
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		Run("type Left_330_Foot 3.2", "click Simulate", "wait 1.1");
+		Assert.Equal("7,64", Get<TextMesh>("Left_Readout_Board/ET_Text").text);
+		FinishRace();
+		Assert.Equal("7,673", Get<TextMesh>("Left_Readout_Board/ET_Text").text);
+		Run("click TIME_SLIP_Button", "wait 3");
+		Assert.Equal(625, Get<UIRoot>("UI Root (2D)").manualHeight);
 	}
 
 	[Fact]
@@ -270,10 +297,11 @@ public class SimulationTests : Game
 	{
 		Simulate(1);
 		Assert.True(Audio("dragster_blue", "idle").isPlaying);
-		Run("click PLAY_Button");
+		Run("click PLAY_Button", "wait 1", "click PLAY_Button");
 		WaitUntil(() => Audio("dragster_blue", "on_trans_brake").isPlaying);
 		Assert.False(Audio("dragster_blue", "idle").isPlaying);
 		double run = WaitUntil(() => Audio("dragster_blue", "full_run_09").isPlaying);
+		Assert.Equal(-6, Find("dragster_blue").transform.position.x);
 		Assert.Equal(run, WaitUntil(() => Distance("dragster_blue") > 0), 1);
 		Assert.Equal("full_run_10", Audio("camaro_red", "full_run_10").clip.name);
 		WaitUntil(() => Math.Abs(Find("dragster_blue").transform.position.x + 6) > 0.5f, 3);

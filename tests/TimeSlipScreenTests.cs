@@ -74,6 +74,8 @@ public class TimeSlipScreenTests : Game
 		Assert.Equal("Pro Tree", Text("Tree_Type"));
 		Run("click Tree_Type");
 		Assert.Equal("Full Tree", Text("Tree_Type"));
+		Run("click", "type", "mouse Tree_Type");
+		Assert.True(Logged("commands: "));
 		Run("type Left_1320_Foot 7.700");
 		Assert.Equal("7.700", Text("Left_1320_Foot"));
 		Run("key Tab");

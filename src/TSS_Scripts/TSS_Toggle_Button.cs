@@ -27,6 +27,7 @@ public class TSS_Toggle_Button : MonoBehaviour {
 		else {
 			((UILabel)toggleLabel.GetComponent(typeof(UILabel))).text = (string)RuntimeServices.Coerce(toggleOptionsArray[firstOption], typeof(string));
 			selectedOption = firstOption;
+			SetGlobalState();
 		}
 	}
 	

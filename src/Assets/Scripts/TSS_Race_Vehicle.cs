@@ -223,7 +223,7 @@ public class TSS_Race_Vehicle : MonoBehaviour
 			for (i = currentIndex; i <= incrementTableLength - 1; i++) {
 				time = RuntimeServices.UnboxSingle (timeIncrementTable [i]);
 				if (time >= localTime) {
-					y = RuntimeServices.UnboxSingle (distanceIncrementTable [i - 1]);
+					y = RuntimeServices.UnboxSingle (distanceIncrementTable [i]);
 					float tempZ = y + initialZLocation;
 					Vector3 tempVect3 = this.transform.position;
 					float tempX;
@@ -319,8 +319,8 @@ public class TSS_Race_Vehicle : MonoBehaviour
 		timeIncrementTable.Push (startingTime);
 		constantCIncrementTable.Push (beginingConstantC);
 		distanceIncrementTable.Push (startingDistance);
-		rearRotationTable.Push (0);
-		frontRotationTable.Push (0);
+		rearRotationTable.Push (360 / (Mathf.PI * rearWheelDiameter) * startingDistance);
+		frontRotationTable.Push (360 / (Mathf.PI * frontWheelDiameter) * startingDistance);
 		for (i = 1; i <= numberOfPoints - 2; i++) {
 			newStartingTime += timeIncrement;
 			newBeginingConstantC += constantCIncrement;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 using UnityScript.Lang;
 
@@ -18,7 +19,7 @@ public class TSS_Set_Screen_Height : MonoBehaviour
 		UIRoot uiRoot = (UIRoot)gameObject.GetComponent (typeof(UIRoot));
 		float ratio;
 		ratio = UnityBuiltins.parseFloat (Screen.width) / UnityBuiltins.parseFloat (Screen.height);
-		string stringRatio = ratio.ToString ("f1");
+		string stringRatio = ratio.ToString ("f1", CultureInfo.InvariantCulture);
 		if (stringRatio == "1.3" || stringRatio == "1.4") {
 			uiRoot.manualHeight = 720;
 		} else if (stringRatio == "1.5") {

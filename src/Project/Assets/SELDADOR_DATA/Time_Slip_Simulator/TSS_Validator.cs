@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public static class TSS_VALIDATOR
@@ -23,11 +24,11 @@ public static class TSS_VALIDATOR
 
         bool testResult = false;
 
-        float lane_60_Foot = float.Parse(((TSS_Text_Field)fieldsToTest[laneName + "_60_Foot"].GetComponent(typeof(TSS_Text_Field))).GetFieldValue());
-        float lane_330_Foot = float.Parse(((TSS_Text_Field)fieldsToTest[laneName + "_330_Foot"].GetComponent(typeof(TSS_Text_Field))).GetFieldValue());
-        float lane_660_Foot = float.Parse(((TSS_Text_Field)fieldsToTest[laneName + "_660_Foot"].GetComponent(typeof(TSS_Text_Field))).GetFieldValue());
-        float lane_1000_Foot = float.Parse(((TSS_Text_Field)fieldsToTest[laneName + "_1000_Foot"].GetComponent(typeof(TSS_Text_Field))).GetFieldValue());
-        float lane_1320_Foot =float.Parse(((TSS_Text_Field)fieldsToTest[laneName + "_1320_Foot"].GetComponent(typeof(TSS_Text_Field))).GetFieldValue());
+        float lane_60_Foot = float.Parse(((TSS_Text_Field)fieldsToTest[laneName + "_60_Foot"].GetComponent(typeof(TSS_Text_Field))).GetFieldValue(), CultureInfo.InvariantCulture);
+        float lane_330_Foot = float.Parse(((TSS_Text_Field)fieldsToTest[laneName + "_330_Foot"].GetComponent(typeof(TSS_Text_Field))).GetFieldValue(), CultureInfo.InvariantCulture);
+        float lane_660_Foot = float.Parse(((TSS_Text_Field)fieldsToTest[laneName + "_660_Foot"].GetComponent(typeof(TSS_Text_Field))).GetFieldValue(), CultureInfo.InvariantCulture);
+        float lane_1000_Foot = float.Parse(((TSS_Text_Field)fieldsToTest[laneName + "_1000_Foot"].GetComponent(typeof(TSS_Text_Field))).GetFieldValue(), CultureInfo.InvariantCulture);
+        float lane_1320_Foot =float.Parse(((TSS_Text_Field)fieldsToTest[laneName + "_1320_Foot"].GetComponent(typeof(TSS_Text_Field))).GetFieldValue(), CultureInfo.InvariantCulture);
 
         if(raceDistanceIndex <= TSS_GLB.RD660 && (lane_60_Foot < lane_330_Foot) && (lane_330_Foot < lane_660_Foot) ) {
                 testResult = true;

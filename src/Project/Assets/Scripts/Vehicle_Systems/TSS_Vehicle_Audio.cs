@@ -32,6 +32,7 @@ public class TSS_Vehicle_Audio : MonoBehaviour
     public bool enableHeadMovement;
     public GameObject driverHead;
     private Vector3 driverHeadPosition;
+    private Quaternion driverHeadRotation;
 
     private AudioSource idleAudio;
     private AudioSource onTransAudio;
@@ -85,7 +86,7 @@ public class TSS_Vehicle_Audio : MonoBehaviour
         // Associate transition brake audio with file
         this.onTransAudio.clip = onTransClip;
         // Set transition brake audio volume
-        this.onTransAudio.volume = this.revAudioVolume * 1f;
+        this.onTransAudio.volume = this.onTransAudioVolume * 1f;
         // Set transition brake audio file to linear fall
         this.onTransAudio.rolloffMode = AudioRolloffMode.Linear;
         // Allow transition brake audio file to be effected by doppler
@@ -109,7 +110,7 @@ public class TSS_Vehicle_Audio : MonoBehaviour
         // Associate back off audio with file
         this.backOffAudio.clip = backOffClip;
         // Set back off audio volume
-        this.backOffAudio.volume = this.fullNoiseAudioVolume * 0.8f; 
+        this.backOffAudio.volume = this.backOffAudioVolume * 0.8f; 
         // Set back off audio file to linear fall
         this.backOffAudio.rolloffMode = AudioRolloffMode.Linear;
         // Allow back off audio file to be effected by doppler
@@ -118,6 +119,7 @@ public class TSS_Vehicle_Audio : MonoBehaviour
         this.idleAudio.maxDistance = 1000;
         this.currentSoundState = this.ENGINE_IDLE;
         this.driverHeadPosition = driverHead.transform.position;
+        this.driverHeadRotation = driverHead.transform.rotation;
         this.StartEngine();
 
     }
@@ -139,6 +141,7 @@ public class TSS_Vehicle_Audio : MonoBehaviour
         CancelInvoke("GoFullThrottle");
         iTween.Stop(this.driverHead);
         this.driverHead.transform.position = this.driverHeadPosition;
+        this.driverHead.transform.rotation = this.driverHeadRotation;
         this.StartEngine();
     }
 
