@@ -134,12 +134,11 @@ public static class Scenes
 	static void Simulation()
 	{
 		GameObject raceControl = Make("TSS_Race_Control");
-		GameObject[] vehicles = new GameObject[4];
 		string[] vehicleNames = { "dragster_blue", "dragster_orange", "camaro_blue", "camaro_red" };
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < vehicleNames.Length; i++)
 		{
 			float laneX = i % 2 == 0 ? -6 : 6;
-			GameObject vehicle = vehicles[i] = Make(vehicleNames[i], null, laneX);
+			GameObject vehicle = Make(vehicleNames[i], null, laneX);
 			foreach (string wheel in new[] { "RightFrontWheel", "RightRearWheel", "LeftFrontWheel", "LeftRearWheel" })
 				Make(wheel, vehicle, wheel.StartsWith("Right") ? 1 : -1, 1, wheel.Contains("Front") ? 4 : 0);
 			GameObject body = Make("Body", vehicle, 0, 1);

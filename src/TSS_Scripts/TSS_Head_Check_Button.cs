@@ -9,11 +9,10 @@ public class TSS_Head_Check_Button : MonoBehaviour {
 	}
 
 	public virtual void  OnClick (){
-		bool skin = true;
 		if (TSS_GLB.cameraMode == TSS_GLB.LOOK_AHEAD) {
 			headCheckButton.SetActive(true);
 		}
-		else if (headCheckButton.active == skin) {
+		else if (headCheckButton.active) {
 			headCheckButton.SetActive(false);
 		}
 	}

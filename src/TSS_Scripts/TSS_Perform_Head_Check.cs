@@ -3,8 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class TSS_Perform_Head_Check : MonoBehaviour {
 	public virtual void  OnPress ( bool status  ){
-		bool skin = true;
-		if (status == skin) {
+		if (status) {
 			((TSS_Head_Check_Camera)GameObject.Find("Left_Lane_Driver_Cam").GetComponent(typeof(TSS_Head_Check_Camera))).ButtonDown();
 			((TSS_Head_Check_Camera)GameObject.Find("Right_Lane_Driver_Cam").GetComponent(typeof(TSS_Head_Check_Camera))).ButtonDown();
 		}

@@ -83,10 +83,8 @@ public class TSS_Race_Vehicle : MonoBehaviour
 		thousandFoot = increment04;
 		thirteenTwentyFoot = increment05;
 		Vector3 tempPosition = this.transform.position;
-		float tempZ;
-		tempPosition.z = tempZ = initialZLocation;
-		Vector3 tempVect3;
-		this.transform.position = tempVect3 = tempPosition;
+		tempPosition.z = initialZLocation;
+		this.transform.position = tempPosition;
 		distanceArray.Clear ();
 		timeArray.Clear ();
 		timeArrayModified.Clear ();
@@ -224,12 +222,9 @@ public class TSS_Race_Vehicle : MonoBehaviour
 				time = RuntimeServices.UnboxSingle (timeIncrementTable [i]);
 				if (time >= localTime) {
 					y = RuntimeServices.UnboxSingle (distanceIncrementTable [i]);
-					float tempZ = y + initialZLocation;
 					Vector3 tempVect3 = this.transform.position;
-					float tempX;
-					tempVect3.z = tempX = tempZ;
-					Vector3 tempVect32;
-					this.transform.position = tempVect32 = tempVect3;
+					tempVect3.z = y + initialZLocation;
+					this.transform.position = tempVect3;
 					if (carDebug)
 						Debug.Log (("Name: " + this.name + " Distance: " + y + " Current Time: " + currentTime) + "Current Index: " + i);
 					tempRearRotation = RuntimeServices.UnboxSingle (rearRotationTable [i]);
@@ -282,16 +277,12 @@ public class TSS_Race_Vehicle : MonoBehaviour
 
 	public virtual void SetPosition (float newZPosition, float newXPosition)
 	{
-		float tempZ = newZPosition + initialZLocation;
 		Vector3 tempVect3 = this.transform.position;
-		float tempValue;
-		Vector3 tempVect32;
-		tempVect3.z = tempValue = tempZ;
-		this.transform.position = tempVect32 = tempVect3;
-		tempZ = newXPosition + initialXLocation;
+		tempVect3.z = newZPosition + initialZLocation;
+		this.transform.position = tempVect3;
 		tempVect3 = this.transform.position;
-		tempVect3.x = tempValue = tempZ;
-		this.transform.position = tempVect32 = tempVect3;
+		tempVect3.x = newXPosition + initialXLocation;
+		this.transform.position = tempVect3;
 		currentDistance = newZPosition;
 	}
 
@@ -309,7 +300,6 @@ public class TSS_Race_Vehicle : MonoBehaviour
 
 	public virtual void CalculateDataTables (float startingTime, float endingTime, int startingDistance, int endingDistance, float numberOfPoints, float beginingConstantC, float endingConstantC, bool finalSegment, string segmentName)
 	{
-		bool blnFinalSegment = true;
 		int i = 0;
 		float calculatedDistance = 0;
 		float timeIncrement = (endingTime - startingTime) / (numberOfPoints - 1);
@@ -331,7 +321,7 @@ public class TSS_Race_Vehicle : MonoBehaviour
 			rearRotationTable.Push (360 / (Mathf.PI * rearWheelDiameter) * calculatedDistance);
 			frontRotationTable.Push (360 / (Mathf.PI * frontWheelDiameter) * calculatedDistance);
 		}
-		if (finalSegment == blnFinalSegment) {
+		if (finalSegment) {
 			timeIncrementTable.Push (endingTime);
 			constantCIncrementTable.Push (endingConstantC);
 			distanceIncrementTable.Push (endingDistance);
@@ -423,7 +413,7 @@ public class TSS_Race_Vehicle : MonoBehaviour
 		} else if (raceDistance == TSS_GLB.RD660) {
 			victoryTime = sixSixtyFoot - marginVictoryTime;
 		}
-		for (i = i; i >= 0; i--) {
+		for (; i >= 0; i--) {
 			tempFloat = RuntimeServices.UnboxSingle (timeIncrementTable [i]);
 			if (tempFloat <= victoryTime) {
 				return distanceIncrementTable [i];

@@ -30,8 +30,7 @@ public static class TSS_MSG
 
     public static void LogDebugMessage(string title, string message)
     {
-        var debugFlag = true;
-        if (TSS_MSG.debug == debugFlag)
+        if (TSS_MSG.debug)
         {
             Debug.Log(title + ": " + message);  
         }

@@ -13,9 +13,7 @@ public static class TSS_VALIDATOR
         bool leftPassed = ValidateLaneData("Left",timeSlipFormFields,raceDistance);
         bool rightPassed = ValidateLaneData("Right",timeSlipFormFields,raceDistance);
 
-        int validationStatus = ((leftPassed) && (rightPassed)) ? 1 : 0 ;
-
-        return validationStatus == 1;
+        return leftPassed && rightPassed;
 
     }
 
