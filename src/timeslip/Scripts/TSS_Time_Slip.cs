@@ -134,26 +134,26 @@ public class TSS_Time_Slip
     public virtual void AssignRaceConfigValues(List<String> listRaceConfiguration)
 	{
 		//Assign the values to the hashtable
-		timeSlip["Time_Slip_ID"] = (string)listRaceConfiguration[TSS_GLB.TS_UNIQUE_ID];
-		timeSlip["Race_Type"] = (string)listRaceConfiguration[TSS_GLB.TS_RACE_TYPE];
-		timeSlip["Race_Distance"] = (string)listRaceConfiguration[TSS_GLB.TS_RACE_DISTANCE];
-		timeSlip["Tree_Speed"] = (string)listRaceConfiguration[TSS_GLB.TS_TREE_SPEED];
-		timeSlip["Tree_Type"] = (string)listRaceConfiguration[TSS_GLB.TS_TREE_TYPE];
+		timeSlip["Time_Slip_ID"] = listRaceConfiguration[TSS_GLB.TS_UNIQUE_ID];
+		timeSlip["Race_Type"] = listRaceConfiguration[TSS_GLB.TS_RACE_TYPE];
+		timeSlip["Race_Distance"] = listRaceConfiguration[TSS_GLB.TS_RACE_DISTANCE];
+		timeSlip["Tree_Speed"] = listRaceConfiguration[TSS_GLB.TS_TREE_SPEED];
+		timeSlip["Tree_Type"] = listRaceConfiguration[TSS_GLB.TS_TREE_TYPE];
 	}
 	
 	//Using the list, pull out the left and right lane parameters and store them at class level
 	public virtual void AssignLaneValues(List<string> listLaneData, string laneName)
 	{
-		timeSlip[laneName + "_Racer_Name"] = (string)listLaneData[TSS_GLB.RACER_NAME];
-		timeSlip[laneName + "_Racer_Num"] = (string)listLaneData[TSS_GLB.RACER_NUM];
-		timeSlip[laneName + "_Vehicle_Type"] = (string)listLaneData[TSS_GLB.VEHICLE_TYPE];
-		timeSlip[laneName + "_Racer_Handicap"] = (string)listLaneData[TSS_GLB.RACE_HANDICAP];
-		timeSlip[laneName + "_Reaction_Time"] = (string)listLaneData[TSS_GLB.REACTION_TIME];
-		timeSlip[laneName + "_60_Foot"] = (string)listLaneData[TSS_GLB.FOOT_60];
-		timeSlip[laneName + "_330_Foot"] = (string)listLaneData[TSS_GLB.FOOT_330];
-		timeSlip[laneName + "_660_Foot"] = (string)listLaneData[TSS_GLB.FOOT_660];
-		timeSlip[laneName + "_1000_Foot"] = (string)listLaneData[TSS_GLB.FOOT_1000];
-		timeSlip[laneName + "_1320_Foot"] = (string)listLaneData[TSS_GLB.FOOT_1320];
+		timeSlip[laneName + "_Racer_Name"] = listLaneData[TSS_GLB.RACER_NAME];
+		timeSlip[laneName + "_Racer_Num"] = listLaneData[TSS_GLB.RACER_NUM];
+		timeSlip[laneName + "_Vehicle_Type"] = listLaneData[TSS_GLB.VEHICLE_TYPE];
+		timeSlip[laneName + "_Racer_Handicap"] = listLaneData[TSS_GLB.RACE_HANDICAP];
+		timeSlip[laneName + "_Reaction_Time"] = listLaneData[TSS_GLB.REACTION_TIME];
+		timeSlip[laneName + "_60_Foot"] = listLaneData[TSS_GLB.FOOT_60];
+		timeSlip[laneName + "_330_Foot"] = listLaneData[TSS_GLB.FOOT_330];
+		timeSlip[laneName + "_660_Foot"] = listLaneData[TSS_GLB.FOOT_660];
+		timeSlip[laneName + "_1000_Foot"] = listLaneData[TSS_GLB.FOOT_1000];
+		timeSlip[laneName + "_1320_Foot"] = listLaneData[TSS_GLB.FOOT_1320];
 	}
 	
 	//Convert this time slip into a text string seperated by | ready to be saved into a text file

@@ -100,10 +100,10 @@ public class TSS_UI_Manager : MonoBehaviour
             InitialiseTimeSlipFields("Right");
         }
 
-        ((GameObject)timeSlipFormFields["Race_Type"]).BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField("Race_Type"));
-        ((GameObject)timeSlipFormFields["Race_Distance"]).BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField("Race_Distance"));
-        ((GameObject)timeSlipFormFields["Tree_Speed"]).BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField("Tree_Speed"));
-        ((GameObject)timeSlipFormFields["Tree_Type"]).BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField("Tree_Type"));
+        timeSlipFormFields["Race_Type"].BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField("Race_Type"));
+        timeSlipFormFields["Race_Distance"].BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField("Race_Distance"));
+        timeSlipFormFields["Tree_Speed"].BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField("Tree_Speed"));
+        timeSlipFormFields["Tree_Type"].BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField("Tree_Type"));
 
         DisplayLaneData("Left");
         DisplayLaneData("Right");
@@ -111,16 +111,16 @@ public class TSS_UI_Manager : MonoBehaviour
 
     public virtual void DisplayLaneData(string laneName)
     {
-        ((GameObject)timeSlipFormFields[RuntimeServices.op_Addition(laneName, "_Racer_Name")]).BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField(RuntimeServices.op_Addition(laneName, "_Racer_Name")));
-        ((GameObject)timeSlipFormFields[RuntimeServices.op_Addition(laneName, "_Racer_Num")]).BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField(RuntimeServices.op_Addition(laneName, "_Racer_Num")));
-        ((GameObject)timeSlipFormFields[RuntimeServices.op_Addition(laneName, "_Vehicle_Type")]).BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField(RuntimeServices.op_Addition(laneName, "_Vehicle_Type")));
-        ((GameObject)timeSlipFormFields[RuntimeServices.op_Addition(laneName, "_Racer_Handicap")]).BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField(RuntimeServices.op_Addition(laneName, "_Racer_Handicap")));
-        ((GameObject)timeSlipFormFields[RuntimeServices.op_Addition(laneName, "_Reaction_Time")]).BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField(RuntimeServices.op_Addition(laneName, "_Reaction_Time")));
-        ((GameObject)timeSlipFormFields[RuntimeServices.op_Addition(laneName, "_60_Foot")]).BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField(RuntimeServices.op_Addition(laneName, "_60_Foot")));
-        ((GameObject)timeSlipFormFields[RuntimeServices.op_Addition(laneName, "_330_Foot")]).BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField(RuntimeServices.op_Addition(laneName, "_330_Foot")));
-        ((GameObject)timeSlipFormFields[RuntimeServices.op_Addition(laneName, "_660_Foot")]).BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField(RuntimeServices.op_Addition(laneName, "_660_Foot")));
-        ((GameObject)timeSlipFormFields[RuntimeServices.op_Addition(laneName, "_1000_Foot")]).BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField(RuntimeServices.op_Addition(laneName, "_1000_Foot")));
-        ((GameObject)timeSlipFormFields[RuntimeServices.op_Addition(laneName, "_1320_Foot")]).BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField(RuntimeServices.op_Addition(laneName, "_1320_Foot")));
+        timeSlipFormFields[RuntimeServices.op_Addition(laneName, "_Racer_Name")].BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField(RuntimeServices.op_Addition(laneName, "_Racer_Name")));
+        timeSlipFormFields[RuntimeServices.op_Addition(laneName, "_Racer_Num")].BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField(RuntimeServices.op_Addition(laneName, "_Racer_Num")));
+        timeSlipFormFields[RuntimeServices.op_Addition(laneName, "_Vehicle_Type")].BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField(RuntimeServices.op_Addition(laneName, "_Vehicle_Type")));
+        timeSlipFormFields[RuntimeServices.op_Addition(laneName, "_Racer_Handicap")].BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField(RuntimeServices.op_Addition(laneName, "_Racer_Handicap")));
+        timeSlipFormFields[RuntimeServices.op_Addition(laneName, "_Reaction_Time")].BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField(RuntimeServices.op_Addition(laneName, "_Reaction_Time")));
+        timeSlipFormFields[RuntimeServices.op_Addition(laneName, "_60_Foot")].BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField(RuntimeServices.op_Addition(laneName, "_60_Foot")));
+        timeSlipFormFields[RuntimeServices.op_Addition(laneName, "_330_Foot")].BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField(RuntimeServices.op_Addition(laneName, "_330_Foot")));
+        timeSlipFormFields[RuntimeServices.op_Addition(laneName, "_660_Foot")].BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField(RuntimeServices.op_Addition(laneName, "_660_Foot")));
+        timeSlipFormFields[RuntimeServices.op_Addition(laneName, "_1000_Foot")].BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField(RuntimeServices.op_Addition(laneName, "_1000_Foot")));
+        timeSlipFormFields[RuntimeServices.op_Addition(laneName, "_1320_Foot")].BroadcastMessage("SetFieldValue", currentTimeSlip.GetTimeSlipField(RuntimeServices.op_Addition(laneName, "_1320_Foot")));
     }
 
     //The following are wrapper functions that update the UI field values.
@@ -189,7 +189,7 @@ public class TSS_UI_Manager : MonoBehaviour
 
     public virtual void UpdateRTypeLabel(int raceType)
     {
-        ((GameObject)timeSlipFormFields["Race_Type"]).BroadcastMessage("SetFieldValue", raceType);
+        timeSlipFormFields["Race_Type"].BroadcastMessage("SetFieldValue", raceType);
     }
 
     public virtual void TimeSlipDataLoaded(bool loadSucceeded, UnityScript.Lang.Array timeSlipRecords)
@@ -210,10 +210,10 @@ public class TSS_UI_Manager : MonoBehaviour
 
     public virtual void StoreCurrentTimeSlip()
     {
-        currentTimeSlip.SetTimeSlipField("Race_Type", ((TSS_Toggle_Field)((GameObject)timeSlipFormFields["Race_Type"]).GetComponent(typeof(TSS_Toggle_Field))).GetFieldValue());
-        currentTimeSlip.SetTimeSlipField("Race_Distance", ((TSS_Toggle_Field)((GameObject)timeSlipFormFields["Race_Distance"]).GetComponent(typeof(TSS_Toggle_Field))).GetFieldValue());
-        currentTimeSlip.SetTimeSlipField("Tree_Speed", ((TSS_Toggle_Field)((GameObject)timeSlipFormFields["Tree_Speed"]).GetComponent(typeof(TSS_Toggle_Field))).GetFieldValue());
-        currentTimeSlip.SetTimeSlipField("Tree_Type", ((TSS_Toggle_Field)((GameObject)timeSlipFormFields["Tree_Type"]).GetComponent(typeof(TSS_Toggle_Field))).GetFieldValue());
+        currentTimeSlip.SetTimeSlipField("Race_Type", ((TSS_Toggle_Field)timeSlipFormFields["Race_Type"].GetComponent(typeof(TSS_Toggle_Field))).GetFieldValue());
+        currentTimeSlip.SetTimeSlipField("Race_Distance", ((TSS_Toggle_Field)timeSlipFormFields["Race_Distance"].GetComponent(typeof(TSS_Toggle_Field))).GetFieldValue());
+        currentTimeSlip.SetTimeSlipField("Tree_Speed", ((TSS_Toggle_Field)timeSlipFormFields["Tree_Speed"].GetComponent(typeof(TSS_Toggle_Field))).GetFieldValue());
+        currentTimeSlip.SetTimeSlipField("Tree_Type", ((TSS_Toggle_Field)timeSlipFormFields["Tree_Type"].GetComponent(typeof(TSS_Toggle_Field))).GetFieldValue());
 
         StoreLaneData("Left");
         StoreLaneData("Right");
@@ -221,16 +221,16 @@ public class TSS_UI_Manager : MonoBehaviour
 
     public virtual void StoreLaneData(string laneName)
     {
-        currentTimeSlip.SetTimeSlipField(RuntimeServices.op_Addition(laneName, "_Racer_Name"), ((TSS_Text_Field)((GameObject)timeSlipFormFields[RuntimeServices.op_Addition(laneName, "_Racer_Name")]).GetComponent(typeof(TSS_Text_Field))).GetFieldValue());
-        currentTimeSlip.SetTimeSlipField(RuntimeServices.op_Addition(laneName, "_Racer_Num"), ((TSS_Text_Field)((GameObject)timeSlipFormFields[RuntimeServices.op_Addition (laneName, "_Racer_Num")]).GetComponent(typeof(TSS_Text_Field))).GetFieldValue());
-        currentTimeSlip.SetTimeSlipField(RuntimeServices.op_Addition(laneName, "_Vehicle_Type"), ((TSS_Toggle_Field)((GameObject)timeSlipFormFields[RuntimeServices.op_Addition (laneName, "_Vehicle_Type")]).GetComponent(typeof(TSS_Toggle_Field))).GetFieldValue());
-        currentTimeSlip.SetTimeSlipField(RuntimeServices.op_Addition(laneName, "_Racer_Handicap"), ((TSS_Text_Field)((GameObject)timeSlipFormFields[RuntimeServices.op_Addition (laneName, "_Racer_Handicap")]).GetComponent(typeof(TSS_Text_Field))).GetFieldValue());
-        currentTimeSlip.SetTimeSlipField(RuntimeServices.op_Addition(laneName, "_Reaction_Time"), ((TSS_Text_Field)((GameObject)timeSlipFormFields[RuntimeServices.op_Addition (laneName, "_Reaction_Time")]).GetComponent(typeof(TSS_Text_Field))).GetFieldValue());
-        currentTimeSlip.SetTimeSlipField(RuntimeServices.op_Addition(laneName, "_60_Foot"), ((TSS_Text_Field)((GameObject)timeSlipFormFields[RuntimeServices.op_Addition (laneName, "_60_Foot")]).GetComponent(typeof(TSS_Text_Field))).GetFieldValue());
-        currentTimeSlip.SetTimeSlipField(RuntimeServices.op_Addition(laneName, "_330_Foot"), ((TSS_Text_Field)((GameObject)timeSlipFormFields[RuntimeServices.op_Addition (laneName, "_330_Foot")]).GetComponent(typeof(TSS_Text_Field))).GetFieldValue());
-        currentTimeSlip.SetTimeSlipField(RuntimeServices.op_Addition(laneName, "_660_Foot"), ((TSS_Text_Field)((GameObject)timeSlipFormFields[RuntimeServices.op_Addition (laneName, "_660_Foot")]).GetComponent(typeof(TSS_Text_Field))).GetFieldValue());
-        currentTimeSlip.SetTimeSlipField(RuntimeServices.op_Addition(laneName, "_1000_Foot"), ((TSS_Text_Field)((GameObject)timeSlipFormFields[RuntimeServices.op_Addition (laneName, "_1000_Foot")]).GetComponent(typeof(TSS_Text_Field))).GetFieldValue());
-        currentTimeSlip.SetTimeSlipField(RuntimeServices.op_Addition(laneName, "_1320_Foot"), ((TSS_Text_Field)((GameObject)timeSlipFormFields[RuntimeServices.op_Addition (laneName, "_1320_Foot")]).GetComponent(typeof(TSS_Text_Field))).GetFieldValue());
+        currentTimeSlip.SetTimeSlipField(RuntimeServices.op_Addition(laneName, "_Racer_Name"), ((TSS_Text_Field)timeSlipFormFields[RuntimeServices.op_Addition(laneName, "_Racer_Name")].GetComponent(typeof(TSS_Text_Field))).GetFieldValue());
+        currentTimeSlip.SetTimeSlipField(RuntimeServices.op_Addition(laneName, "_Racer_Num"), ((TSS_Text_Field)timeSlipFormFields[RuntimeServices.op_Addition (laneName, "_Racer_Num")].GetComponent(typeof(TSS_Text_Field))).GetFieldValue());
+        currentTimeSlip.SetTimeSlipField(RuntimeServices.op_Addition(laneName, "_Vehicle_Type"), ((TSS_Toggle_Field)timeSlipFormFields[RuntimeServices.op_Addition (laneName, "_Vehicle_Type")].GetComponent(typeof(TSS_Toggle_Field))).GetFieldValue());
+        currentTimeSlip.SetTimeSlipField(RuntimeServices.op_Addition(laneName, "_Racer_Handicap"), ((TSS_Text_Field)timeSlipFormFields[RuntimeServices.op_Addition (laneName, "_Racer_Handicap")].GetComponent(typeof(TSS_Text_Field))).GetFieldValue());
+        currentTimeSlip.SetTimeSlipField(RuntimeServices.op_Addition(laneName, "_Reaction_Time"), ((TSS_Text_Field)timeSlipFormFields[RuntimeServices.op_Addition (laneName, "_Reaction_Time")].GetComponent(typeof(TSS_Text_Field))).GetFieldValue());
+        currentTimeSlip.SetTimeSlipField(RuntimeServices.op_Addition(laneName, "_60_Foot"), ((TSS_Text_Field)timeSlipFormFields[RuntimeServices.op_Addition (laneName, "_60_Foot")].GetComponent(typeof(TSS_Text_Field))).GetFieldValue());
+        currentTimeSlip.SetTimeSlipField(RuntimeServices.op_Addition(laneName, "_330_Foot"), ((TSS_Text_Field)timeSlipFormFields[RuntimeServices.op_Addition (laneName, "_330_Foot")].GetComponent(typeof(TSS_Text_Field))).GetFieldValue());
+        currentTimeSlip.SetTimeSlipField(RuntimeServices.op_Addition(laneName, "_660_Foot"), ((TSS_Text_Field)timeSlipFormFields[RuntimeServices.op_Addition (laneName, "_660_Foot")].GetComponent(typeof(TSS_Text_Field))).GetFieldValue());
+        currentTimeSlip.SetTimeSlipField(RuntimeServices.op_Addition(laneName, "_1000_Foot"), ((TSS_Text_Field)timeSlipFormFields[RuntimeServices.op_Addition (laneName, "_1000_Foot")].GetComponent(typeof(TSS_Text_Field))).GetFieldValue());
+        currentTimeSlip.SetTimeSlipField(RuntimeServices.op_Addition(laneName, "_1320_Foot"), ((TSS_Text_Field)timeSlipFormFields[RuntimeServices.op_Addition (laneName, "_1320_Foot")].GetComponent(typeof(TSS_Text_Field))).GetFieldValue());
     }
 
     public virtual void CopyToGlobalData()

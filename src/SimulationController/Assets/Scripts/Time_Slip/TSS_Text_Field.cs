@@ -7,7 +7,7 @@ public class TSS_Text_Field : MonoBehaviour {
 	
 	public void Awake () 
 	{
-		labelText = ((UILabel)(((UnityEngine.Component)(transform.FindChild("Label"))).GetComponent(typeof(UILabel))));
+		labelText = (UILabel)transform.FindChild("Label").GetComponent(typeof(UILabel));
 	}
 	
 	public void SetFieldValue (string fieldValue) 

@@ -14,7 +14,7 @@ public class TSS_Toggle_Field : MonoBehaviour {
 	
 	public void Awake () 
 	{
-		labelText = ((UILabel)(((UnityEngine.Component)(transform.FindChild("Label"))).GetComponent(typeof(UILabel))));
+		labelText = (UILabel)transform.FindChild("Label").GetComponent(typeof(UILabel));
 		optionsArr = options.Split(',');
 		maxOptions = optionsArr.length - 1;
 	}
