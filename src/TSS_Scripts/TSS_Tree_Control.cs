@@ -21,13 +21,13 @@ public class TSS_Tree_Control : MonoBehaviour {
 	public virtual void  ActivateTree ( float handicap ,   int slowLane ,   float delayToStartTree  ){
 		leftCurrentLight = 1;
 		rightCurrentLight = 1;
-		float xHandicap = 0;
-		float yHandicap = 0;
+		float rightLaneHandicap = 0;
+		float leftLaneHandicap = 0;
 		float treeSpeed = 0;
 		if (slowLane == TSS_GLB.LEFT_LANE) {
-			xHandicap = handicap;
+			rightLaneHandicap = handicap;
 		} else if (slowLane == TSS_GLB.RIGHT_LANE) {
-			yHandicap = handicap;
+			leftLaneHandicap = handicap;
 		}
 		if (TSS_GLB.treeSpeed == TSS_GLB.TSPEED_04) {
 			treeSpeed = 0.4f;
@@ -35,11 +35,11 @@ public class TSS_Tree_Control : MonoBehaviour {
 			treeSpeed = 0.5f;
 		}
 		if (TSS_GLB.treeType == TSS_GLB.FULL_TREE) {
-			InvokeRepeating("FullTreeLeft", delayToStartTree + yHandicap, treeSpeed);
-			InvokeRepeating("FullTreeRight", delayToStartTree + xHandicap, treeSpeed);
+			InvokeRepeating("FullTreeLeft", delayToStartTree + leftLaneHandicap, treeSpeed);
+			InvokeRepeating("FullTreeRight", delayToStartTree + rightLaneHandicap, treeSpeed);
 		} else if (TSS_GLB.treeType == TSS_GLB.PRO_TREE) {
-			InvokeRepeating("ProTreeLeft", delayToStartTree + yHandicap, treeSpeed);
-			InvokeRepeating("ProTreeRight", delayToStartTree + xHandicap, treeSpeed);
+			InvokeRepeating("ProTreeLeft", delayToStartTree + leftLaneHandicap, treeSpeed);
+			InvokeRepeating("ProTreeRight", delayToStartTree + rightLaneHandicap, treeSpeed);
 		}
 	}
 
